@@ -1,0 +1,12 @@
+namespace KTCommon.v2.Models
+{
+    /// <summary>
+    /// Итог операции, передаваемый в обратный вызов
+    /// </summary>
+    public enum OperationResult
+    {
+        Success,
+        Warning,
+        Error
+    }
+}
