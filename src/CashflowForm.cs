@@ -42,12 +42,12 @@ namespace Cashflow
 
         private void processor_OnDataProcessing(bool d)
         {
-            // The colour change runs on a new thread so the fetcher's busy callback returns at
-            // once; Utils.SetBackColor is relied on to reach the UI thread.
-            new System.Threading.Thread(new System.Threading.ThreadStart(() =>
+            // The colour change is queued on the UI thread so the fetcher's busy callback returns at
+            // once, and busy and idle are applied in the order they were raised.
+            this.BeginInvoke(new System.Threading.ThreadStart(() =>
             {
                 Utils.SetBackColor(this, d ? System.Drawing.Color.Red : backColor);
-            })).Start();
+            }));
         }
 
         private void scanner_OnScanCode(string barcode)
