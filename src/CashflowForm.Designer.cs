@@ -39,7 +39,7 @@ namespace Cashflow
             this.textBoxPaymentAmount = new System.Windows.Forms.TextBox();
             this.buttonCashflowCreate = new System.Windows.Forms.Button();
             this.statusBar = new System.Windows.Forms.StatusBar();
-            this.textBoxlnvoiceNumber = new System.Windows.Forms.TextBox();
+            this.textBoxInvoiceNumber = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.labelAmount = new System.Windows.Forms.Label();
@@ -132,16 +132,16 @@ namespace Cashflow
             this.statusBar.Name = "statusBar";
             this.statusBar.Size = new System.Drawing.Size(638, 22);
             // 
-            // textBoxlnvoiceNumber
+            // textBoxInvoiceNumber
             // 
-            this.textBoxlnvoiceNumber.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.textBoxInvoiceNumber.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.textBoxlnvoiceNumber.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Bold);
-            this.textBoxlnvoiceNumber.Location = new System.Drawing.Point(212, 4);
-            this.textBoxlnvoiceNumber.Name = "textBoxlnvoiceNumber";
-            this.textBoxlnvoiceNumber.Size = new System.Drawing.Size(421, 24);
-            this.textBoxlnvoiceNumber.TabIndex = 75;
-            this.textBoxlnvoiceNumber.KeyDown += new System.Windows.Forms.KeyEventHandler(this.control_KeyDown);
+            this.textBoxInvoiceNumber.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Bold);
+            this.textBoxInvoiceNumber.Location = new System.Drawing.Point(212, 4);
+            this.textBoxInvoiceNumber.Name = "textBoxInvoiceNumber";
+            this.textBoxInvoiceNumber.Size = new System.Drawing.Size(421, 24);
+            this.textBoxInvoiceNumber.TabIndex = 75;
+            this.textBoxInvoiceNumber.KeyDown += new System.Windows.Forms.KeyEventHandler(this.control_KeyDown);
             // 
             // label1
             // 
@@ -185,7 +185,7 @@ namespace Cashflow
             this.Controls.Add(this.labelAmount);
             this.Controls.Add(this.label2);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.textBoxlnvoiceNumber);
+            this.Controls.Add(this.textBoxInvoiceNumber);
             this.Controls.Add(this.statusBar);
             this.Controls.Add(this.buttonCashflowCreate);
             this.Controls.Add(this.labelPaymentAmount);
@@ -219,7 +219,7 @@ namespace Cashflow
         private System.Windows.Forms.TextBox textBoxPaymentAmount;
         private System.Windows.Forms.Button buttonCashflowCreate;
         private System.Windows.Forms.StatusBar statusBar;
-        private System.Windows.Forms.TextBox textBoxlnvoiceNumber;
+        private System.Windows.Forms.TextBox textBoxInvoiceNumber;
         private Label label1;
         private Label label2;
         private Label labelAmount;

@@ -119,7 +119,7 @@ namespace Cashflow
             Utils.SetText(this.textBoxTaskNumber, this.cashflowInitialData.StoreTaskNumber);
             Utils.SetText(this.labelAccount, this.cashflowInitialData.AccountName);
 
-            Utils.SetText(this.textBoxlnvoiceNumber, this.cashflowInitialData.InvoiceNumber);
+            Utils.SetText(this.textBoxInvoiceNumber, this.cashflowInitialData.InvoiceNumber);
             Utils.SetText(this.labelAmount, this.cashflowInitialData.Amount);
             Utils.SetText(this.labelOverheadCostAmount, this.cashflowInitialData.OverheadCostAmount);
             // The suggested payment is the outstanding balance, e.g. amount 1500 with 1000 paid
@@ -167,7 +167,7 @@ namespace Cashflow
             Utils.SetText(this.textBoxTaskNumber, this.cashflowInitialData.StoreTaskNumber);
             Utils.SetText(this.labelAccount, this.cashflowInitialData.AccountName);
 
-            Utils.SetText(this.textBoxlnvoiceNumber, this.cashflowInitialData.InvoiceNumber);
+            Utils.SetText(this.textBoxInvoiceNumber, this.cashflowInitialData.InvoiceNumber);
             Utils.SetText(this.labelAmount, this.cashflowInitialData.Amount);
             Utils.SetText(this.labelOverheadCostAmount, this.cashflowInitialData.OverheadCostAmount);
             Utils.SetText(this.textBoxPaymentAmount, this.cashflowInitialData.Amount - this.cashflowInitialData.PaidAmount);
@@ -240,7 +240,7 @@ namespace Cashflow
         {
             Utils.SetText(this.textBoxTaskNumber);
             Utils.SetText(this.labelAccount);
-            Utils.SetText(this.textBoxlnvoiceNumber);
+            Utils.SetText(this.textBoxInvoiceNumber);
             Utils.SetText(this.textBoxPaymentAmount);
             Utils.SetText(this.labelAmount);
             Utils.SetText(this.labelOverheadCostAmount);
@@ -352,11 +352,11 @@ namespace Cashflow
                         Utils.Focus(textBoxTaskNumber);
                     }
                     
-                    if (textBoxlnvoiceNumber.Equals(sender))
+                    if (textBoxInvoiceNumber.Equals(sender))
                     {
                         this.InitTextFields();
                         cashflowInitialData = null;
-                        Utils.Focus(textBoxlnvoiceNumber);
+                        Utils.Focus(textBoxInvoiceNumber);
                     }
 
                     Utils.SetText((TextBox)sender, "");
@@ -376,9 +376,9 @@ namespace Cashflow
                         break;
                     }
 
-                    if (textBoxlnvoiceNumber.Equals(sender) && cashflowInitialData == null)
+                    if (textBoxInvoiceNumber.Equals(sender) && cashflowInitialData == null)
                     {
-                        string taskNumber = Utils.GetText(this.textBoxlnvoiceNumber);
+                        string taskNumber = Utils.GetText(this.textBoxInvoiceNumber);
                         if (!string.IsNullOrEmpty(taskNumber))
                         {
                             this.GetCashflowInfoByInvoiceNumber(taskNumber);

@@ -45,7 +45,7 @@ namespace Cashflow.Tests
                 window.Type("textBoxTaskNumber", "T" + number);
 
                 Assert.Equal("Account " + number, window.Text("labelAccount"));
-                Assert.Equal(number, window.Text("textBoxlnvoiceNumber"));
+                Assert.Equal(number, window.Text("textBoxInvoiceNumber"));
                 Assert.Equal("1500", window.Text("labelAmount"));
                 Assert.Equal("75", window.Text("labelOverheadCostAmount"));
                 Assert.Equal("Оплата по счёту: " + number, window.Form.Text);
@@ -63,7 +63,7 @@ namespace Cashflow.Tests
             string number = Db.Invoice(2400, 120);
             using (var window = new Window())
             {
-                window.Type("textBoxlnvoiceNumber", number);
+                window.Type("textBoxInvoiceNumber", number);
 
                 Assert.Equal("T" + number, window.Text("textBoxTaskNumber"));
                 Assert.Equal("Account " + number, window.Text("labelAccount"));
@@ -80,7 +80,7 @@ namespace Cashflow.Tests
                 window.WaitFor(() => window.Text("textBoxDescription") == "Счёт по заданию no-such-task не найден");
                 Assert.Equal("", window.Text("textBoxTaskNumber"));
 
-                window.Type("textBoxlnvoiceNumber", "no-such-invoice");
+                window.Type("textBoxInvoiceNumber", "no-such-invoice");
                 window.WaitFor(() => window.Text("textBoxDescription") == "Счёт no-such-invoice не найден");
                 Assert.Null(window.Field<CashflowInitialData>("cashflowInitialData"));
                 Assert.Equal("", window.Text("labelAccount"));
@@ -94,22 +94,22 @@ namespace Cashflow.Tests
             string number = Db.Invoice(1500, 0, 1000);
             using (var window = new Window())
             {
-                window.Type("textBoxlnvoiceNumber", number);
+                window.Type("textBoxInvoiceNumber", number);
                 window.Answer = DialogResult.No;
                 window.Key("textBoxPaymentAmount", Keys.Return);
                 Assert.Equal("Создать оплату\nна сумму: 500 ?", window.Messages[0]);
                 Assert.Equal(1000, Db.Paid(number));
-                Assert.Equal(number, window.Text("textBoxlnvoiceNumber"));
+                Assert.Equal(number, window.Text("textBoxInvoiceNumber"));
 
                 window.Answer = DialogResult.Yes;
                 window.Field<TextBox>("textBoxPaymentAmount").Text = "200.5";
                 window.Click("buttonCashflowCreate");
                 Assert.Equal(1200.5, Db.Paid(number));
                 Assert.Equal("Оплата создана", window.Text("statusBar"));
-                Assert.Equal("", window.Text("textBoxlnvoiceNumber"));
+                Assert.Equal("", window.Text("textBoxInvoiceNumber"));
                 Assert.Equal("", window.Text("textBoxPaymentAmount"));
 
-                window.Type("textBoxlnvoiceNumber", number);
+                window.Type("textBoxInvoiceNumber", number);
                 Assert.Equal("299.5", window.Text("textBoxPaymentAmount"));
             }
         }
@@ -120,7 +120,7 @@ namespace Cashflow.Tests
             string number = Db.Invoice(1500, 0, 1500);
             using (var window = new Window())
             {
-                window.Type("textBoxlnvoiceNumber", number);
+                window.Type("textBoxInvoiceNumber", number);
                 Assert.Equal("0", window.Text("textBoxPaymentAmount"));
                 window.Click("buttonCashflowCreate");
                 window.Field<TextBox>("textBoxPaymentAmount").Text = "abc";
@@ -137,7 +137,7 @@ namespace Cashflow.Tests
             string number = Db.Invoice(100, 0);
             using (var window = new Window())
             {
-                window.Type("textBoxlnvoiceNumber", number);
+                window.Type("textBoxInvoiceNumber", number);
                 Db.Scalar("DELETE FROM invoice WHERE invoice_number = @number", new Npgsql.NpgsqlParameter("number", number));
                 window.Key("textBoxPaymentAmount", Keys.Return);
 
@@ -204,8 +204,8 @@ namespace Cashflow.Tests
                 window.WaitFor(() => window.Form.BackColor == Color.Red);
 
                 Assert.True(window.Processor.DataProcessing);
-                window.Type("textBoxlnvoiceNumber", "typed", Keys.Escape);
-                Assert.Equal("typed", window.Text("textBoxlnvoiceNumber"));
+                window.Type("textBoxInvoiceNumber", "typed", Keys.Escape);
+                Assert.Equal("typed", window.Text("textBoxInvoiceNumber"));
 
                 release.Set();
                 window.WaitFor(() => window.Form.BackColor == normal && window.Text("labelAccount") == "Account " + number);
