@@ -40,13 +40,13 @@ namespace Cashflow
             this.Err(message);
         }
 
-        private void processor_OnDataProcessing(bool d)
+        private void processor_OnDataProcessing(bool processing)
         {
             // The colour change is queued on the UI thread so the fetcher's busy callback returns at
             // once, and busy and idle are applied in the order they were raised.
             this.BeginInvoke(new System.Threading.ThreadStart(() =>
             {
-                Utils.SetBackColor(this, d ? System.Drawing.Color.Red : backColor);
+                Utils.SetBackColor(this, processing ? System.Drawing.Color.Red : backColor);
             }));
         }
 
@@ -230,9 +230,9 @@ namespace Cashflow
                     }
                 }
             }
-            catch (Exception ept)
+            catch (Exception exc)
             {
-                Warn("Ошибка в:\n CreatePayment\n" + ept.Message);
+                Warn("Ошибка в:\n CreatePayment\n" + exc.Message);
             }
         }
 
@@ -378,10 +378,10 @@ namespace Cashflow
 
                     if (textBoxInvoiceNumber.Equals(sender) && cashflowInitialData == null)
                     {
-                        string taskNumber = Utils.GetText(this.textBoxInvoiceNumber);
-                        if (!string.IsNullOrEmpty(taskNumber))
+                        string invoiceNumber = Utils.GetText(this.textBoxInvoiceNumber);
+                        if (!string.IsNullOrEmpty(invoiceNumber))
                         {
-                            this.GetCashflowInfoByInvoiceNumber(taskNumber);
+                            this.GetCashflowInfoByInvoiceNumber(invoiceNumber);
                         }
                         break;
                     }
