@@ -139,8 +139,8 @@ namespace Cashflow
         /// </summary>
         private void GetCashflowInfoByInvoiceNumber(string number)
         {
-            // Same flow as the task lookup, but the invoice box is not cleared on failure, so the
-            // typed number stays for correction.
+            // Same flow as the task lookup, but the callback leaves the invoice box alone; when
+            // nothing is loaded, InitTextFields below still clears every field.
             this.cashflowInitialData = processor.GetCashflowInfoByInvoiceNumber(number, (resultInfo) =>
             {
                 switch (resultInfo.OperationResult)
